@@ -125,7 +125,7 @@ public class AboutUI : MonoBehaviour
             
             // The enum name, not the raw company name, becomes the last path segment, so an
             // unmatched name loads from a folder called None.
-            Load("https://downloads.example/apk/raw/", company.ToString());
+            Load(GameConfig.AgreementBaseUrl, company.ToString());
         }
 
         string cmd1 = "902";

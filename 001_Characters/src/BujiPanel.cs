@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using static UnityCallSDK;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 
@@ -465,10 +466,8 @@ public class BujiPanel : MonoBehaviour
         // Converts to a top-left origin. With Screen.height 1920 and a corner at y 1500, y is 420.
         float y = (int)(Screen.height - cornersUI_ugui[0].y);
         float x = (int)cornersUI_ugui[0].x;
-        // sizeDelta replaces the span computed above. It is in the rect's own units, not screen
-        // pixels.
-        width = (int)icon.rectTransform.sizeDelta.x;
-        height = (int)icon.rectTransform.sizeDelta.y;
+        width = (int)width;
+        height = (int)height;
         _posJson.width = width;
         _posJson.height = height;
         _posJson.x = x;

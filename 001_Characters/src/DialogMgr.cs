@@ -36,8 +36,7 @@ public class DialogMgr : MonoBehaviour
     {
         dialog.SetActive(true);
         this.info.text = info;
-        // waiteTime is not reset here, so a notice shown while another is open can close in under
-        // 2 seconds.
+        waiteTime = 0;
         isShow = true;
 
     }

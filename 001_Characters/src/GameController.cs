@@ -79,6 +79,8 @@ public class GameController : MonoBehaviour, EventListener
         instance = this;
         enemiesObjects = ResourceManager.GetInstance().GetEnemyObjects();
         ChangeSkyBox();
+        EventTriggerListener.OnClickAddListener(GameUtility.FindDeepChild<Button>(rt_Controllers.gameObject, "ButtonPause"), () => LeanTween.dispatchEvent((int) LTEvents.PAUSE));
+        EventTriggerListener.OnClickAddListener(GameUtility.FindDeepChild<Button>(rt_Pause.gameObject, "ButtonResume"), () => LeanTween.dispatchEvent((int) LTEvents.PAUSE));
     }
 
     public void OnEnable()
@@ -600,14 +602,14 @@ public class GameController : MonoBehaviour, EventListener
         {
             int mapLevel = GameConst.GetInstance().currentMapLevel + 1;
 
-            // Progress is capped at eachMapLevelCount and always saved under ChooseMapBtn1,
-            // whatever map was played. It is saved only when it beats the stored value.
+            // Progress is capped at eachMapLevelCount and saved under the played map. It is saved
+            // only when it beats the stored value.
             GameConst.GetInstance().currentMapLevel =
                 (mapLevel <= GameConfig.eachMapLevelCount ? mapLevel : GameConfig.eachMapLevelCount);
 
-            if (GameConst.GetInstance().currentMapLevel > ArchiveData.GetInstance().GetMapLevel("ChooseMapBtn1"))
+            if (GameConst.GetInstance().currentMapLevel > ArchiveData.GetInstance().GetMapLevel(mapName))
             {
-                ArchiveData.GetInstance().SetMapLevel("ChooseMapBtn1", GameConst.GetInstance().currentMapLevel);
+                ArchiveData.GetInstance().SetMapLevel(mapName, GameConst.GetInstance().currentMapLevel);
             }
 
             if (ac_Success && audioSource)

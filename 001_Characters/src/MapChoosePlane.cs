@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using static UnityCallSDK;
 using ex2D;
 using UnityEngine.SceneManagement;
 using System;

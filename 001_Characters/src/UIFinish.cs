@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public class UIFinish : MonoBehaviour
@@ -69,6 +70,9 @@ public class UIFinish : MonoBehaviour
         EventTriggerListener.OnClickAddListener(ShowAds, OnClickADs, true);
         EventTriggerListener.OnClickAddListener(CloseAdsBtn, OnClickCloseAdBtn, true);
         EventTriggerListener.OnClickAddListener(ChaKanAd, OnClickADs, true);
+        EventTriggerListener.OnClickAddListener(_nextBtn, () => BackToLobby(true, false));
+        EventTriggerListener.OnClickAddListener(_replyBtn, () => BackToLobby(false, true));
+        EventTriggerListener.OnClickAddListener(_MenuBtn, OnClickMenuBtn);
     }
 
     public void OnEnable()
@@ -182,7 +186,7 @@ public class UIFinish : MonoBehaviour
         if (!isHasReward)
             tryWeaponPlane.gameObject.SetActive(true);
         else
-            CancelInvoke("CheckRewardVideoState");
+            CancelInvoke("CheckTryWeaponRewardVideoState");
     }
 
     void CheckRewardVideoState()
@@ -225,6 +229,7 @@ public class UIFinish : MonoBehaviour
             Debug.Log("Coin = " + coin + "     this,rewardCount = " + rewardCount);
             txtReward.text = (rewardCount * 2).ToString();
             ArchiveData.GetInstance().SetPlayerMoney(coin + rewardCount);
+            isDoubleReward = true;
             btnDoubleReward.gameObject.SetActive(false);
         });
     }
@@ -446,6 +451,27 @@ public class UIFinish : MonoBehaviour
 
         ShowAds.transform.GetChild(0).gameObject.SetActive(false);
         SingleData<UnityCallSDK>.Instance.PreLoadAd();
+    }
+
+    // The lobby opens the map chooser when one of the flags is set.
+    private void BackToLobby(bool isToNextLevel, bool isRetryCurrentLevel)
+    {
+        LoadingOnces.Instance.isToNextLevel = isToNextLevel;
+        LoadingOnces.Instance.isRetryCurrentLevel = isRetryCurrentLevel;
+        SceneManager.LoadScene("Lobby");
+    }
+
+    private void OnClickMenuBtn()
+    {
+        if (GameController.isFinish)
+        {
+            SingleData<UnityCallSDK>.Instance.GotoMenuPanelWin();
+        }
+        else
+        {
+            SingleData<UnityCallSDK>.Instance.GotoMenuPanelFailed();
+        }
+        BackToLobby(false, false);
     }
 
     private void OnClickCloseAdBtn()

@@ -153,7 +153,7 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
     /// <param name="arg2"></param>
     /// <param name="arg3"></param>
     /// <param name="arg4"></param>
-    public static void U3dCallSDKGameProgress(string funcName, string arg1, string arg2, string arg3, string arg4)
+    public static void U3dCallSDKGameProgress(string funcName, string arg1, string arg2 = null, string arg3 = null, string arg4 = null)
     {
         try
         {
@@ -1162,7 +1162,10 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
 
 
         Debug.Log("btn_info>>>>>>>>>>>>>>>>>>>" + btnPosJsonInfo);
-
+        if (state == "1")
+        {
+            U3dCallSDK(adsId, posJsonInfo, btnPosJsonInfo);
+        }
     }
 
     //corners

@@ -65,6 +65,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
         //subscribe to Events
         void OnEnable()
         {
+            m_AudioSource = GetComponent<AudioSource>();
             RegisterEvent();
         }
 
