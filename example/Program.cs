@@ -15,7 +15,14 @@ public static class Program
         string line;
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
         {
-            Console.Write(Run(line));
+            try
+            {
+                Console.Write(Run(line));
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("bad command: " + e.Message);
+            }
         }
     }
 
@@ -52,7 +59,7 @@ public static class Program
                 EngineHost.Frame();
                 return string.Empty;
             case "axis":
-                EngineHost.SetAxis(args[1], float.Parse(args[2], CultureInfo.InvariantCulture));
+                EngineHost.SetAxis(string.Join(" ", args.Skip(1).Take(args.Length - 2)), float.Parse(args.Last(), CultureInfo.InvariantCulture));
                 return string.Empty;
             case "wait":
                 EngineHost.Run(float.Parse(args[1], CultureInfo.InvariantCulture));

@@ -94,8 +94,11 @@ public static class Scenes
         window.AddComponent<Canvas>();
         Node("Image_LevelBG", window.transform).AddComponent<Image>().sprite = Blank("LevelBG");
         MakeButton("ButtonRate", window.transform);
-        Add<MapLevelPlane>(Node("MapLevelChoose", window.transform));
+        GameObject mapLevel = Node("MapLevelChoose", window.transform);
+        Add<MapLevelPlane>(mapLevel);
         MapChoosePlane lobby = Add<MapChoosePlane>(window);
+        MakeButton("ButtonLeft", mapLevel.transform).onClick.AddListener(() => lobby.OnDragClick(-1));
+        MakeButton("ButtonRight", mapLevel.transform).onClick.AddListener(() => lobby.OnDragClick(1));
         AboutUI about = Add<AboutUI>(lobby.SettingPanel);
         about.GengDuo.onClick.AddListener(about.Gengduojingcai);
         MakeButton("ButtonCloseAD", lobby.SettingPanel.transform).onClick.AddListener(about.CloseAD);
@@ -137,7 +140,7 @@ public static class Scenes
         GameObject finish = Node("FinishPanel", canvas);
         Node("Title_Win", finish.transform).AddComponent<Text>().text = "Victory";
         Node("Title_Lose", finish.transform).AddComponent<Text>().text = "Defeat";
-        Add<UIFinish>(finish);
+        Add<UIFinish>(finish).shopplane.gameObject.SetActive(false);
         GameObject buji = Node("BujiPanel", canvas);
         BujiPanel bujiPanel = buji.AddComponent<BujiPanel>();
         SetFields(bujiPanel, "zhanchangzhiyuan", support.gameObject, "names", WeaponSprites("Name"), "Weapone", WeaponSprites("Icon"));

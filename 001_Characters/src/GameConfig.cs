@@ -17,6 +17,8 @@ public static class GameConfig
 
     // Base address of the user agreement and privacy texts; AGREEMENT_BASE_URL points it elsewhere,
     // e.g. at a server on this machine.
-    public static readonly string AgreementBaseUrl =
-        Environment.GetEnvironmentVariable("AGREEMENT_BASE_URL") ?? "https://downloads.example/apk/raw/";
+    public static string AgreementBaseUrl
+    {
+        get { return Environment.GetEnvironmentVariable("AGREEMENT_BASE_URL") ?? "https://downloads.example/apk/raw/"; }
+    }
 }
