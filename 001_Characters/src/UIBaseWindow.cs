@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class UIBaseWindow : MonoBehaviour
 {
-    public UIType uiType;
-    public UIWindowPanel windowPanel;
+    public UIType uiType { get; private set; }
+    public UIWindowPanel windowPanel { get; private set; }
 
     public void InitUI(UIType uiType, UIWindowPanel windowPanel)
     {
