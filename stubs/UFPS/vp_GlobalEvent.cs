@@ -2,94 +2,58 @@
 using System;
 using System.Collections.Generic;
 
-public static class vp_GlobalEvent
+// The callbacks of one delegate type, by event name.
+internal static class vp_GlobalEventTable<D> where D : class
 {
-    private static readonly Dictionary<string, Action> table = new Dictionary<string, Action>();
+    private static readonly Dictionary<string, Delegate> table = new Dictionary<string, Delegate>();
 
-    public static void Register(string name, Action callback)
+    public static void Register(string name, Delegate callback)
     {
-        Action current;
+        Delegate current;
         table.TryGetValue(name, out current);
-        table[name] = current + callback;
+        table[name] = Delegate.Combine(current, callback);
     }
 
-    public static void Unregister(string name, Action callback)
+    public static void Unregister(string name, Delegate callback)
     {
-        Action current;
+        Delegate current;
         if (table.TryGetValue(name, out current))
         {
-            table[name] = current - callback;
+            table[name] = Delegate.Remove(current, callback);
         }
     }
 
-    public static void Send(string name)
+    public static D Get(string name)
     {
-        Action current;
-        if (table.TryGetValue(name, out current) && current != null)
-        {
-            current();
-        }
+        Delegate current;
+        table.TryGetValue(name, out current);
+        return current as D;
     }
+}
+
+public static class vp_GlobalEvent
+{
+    public static void Register(string name, Action callback) { vp_GlobalEventTable<Action>.Register(name, callback); }
+    public static void Unregister(string name, Action callback) { vp_GlobalEventTable<Action>.Unregister(name, callback); }
+    public static void Send(string name) { vp_GlobalEventTable<Action>.Get(name)?.Invoke(); }
 }
 
 public static class vp_GlobalEvent<T>
 {
-    private static readonly Dictionary<string, Action<T>> table = new Dictionary<string, Action<T>>();
-
-    public static void Register(string name, Action<T> callback)
-    {
-        Action<T> current;
-        table.TryGetValue(name, out current);
-        table[name] = current + callback;
-    }
-
-    public static void Unregister(string name, Action<T> callback)
-    {
-        Action<T> current;
-        if (table.TryGetValue(name, out current))
-        {
-            table[name] = current - callback;
-        }
-    }
-
-    public static void Send(string name, T arg)
-    {
-        Action<T> current;
-        if (table.TryGetValue(name, out current) && current != null)
-        {
-            current(arg);
-        }
-    }
+    public static void Register(string name, Action<T> callback) { vp_GlobalEventTable<Action<T>>.Register(name, callback); }
+    public static void Unregister(string name, Action<T> callback) { vp_GlobalEventTable<Action<T>>.Unregister(name, callback); }
+    public static void Send(string name, T arg) { vp_GlobalEventTable<Action<T>>.Get(name)?.Invoke(arg); }
 }
 
 public static class vp_GlobalEventReturn<T>
 {
-    private static readonly Dictionary<string, Func<T>> table = new Dictionary<string, Func<T>>();
-
-    public static void Register(string name, Func<T> callback)
-    {
-        Func<T> current;
-        table.TryGetValue(name, out current);
-        table[name] = current + callback;
-    }
-
-    public static void Unregister(string name, Func<T> callback)
-    {
-        Func<T> current;
-        if (table.TryGetValue(name, out current))
-        {
-            table[name] = current - callback;
-        }
-    }
+    public static void Register(string name, Func<T> callback) { vp_GlobalEventTable<Func<T>>.Register(name, callback); }
+    public static void Unregister(string name, Func<T> callback) { vp_GlobalEventTable<Func<T>>.Unregister(name, callback); }
 
     // The last registered callback's answer; default(T) when nobody answers.
     public static T Send(string name)
     {
-        Func<T> current;
-        if (table.TryGetValue(name, out current) && current != null)
-        {
-            return current();
-        }
-        return default(T);
+        Func<T> callback = vp_GlobalEventTable<Func<T>>.Get(name);
+        return callback == null ? default(T) : callback();
     }
 }
