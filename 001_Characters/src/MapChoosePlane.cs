@@ -498,6 +498,7 @@ public class MapChoosePlane : UIBaseWindow, EventListener
             GameUtility.GetInstance().CreateDoMoveTips("你获得 " + GameConfig.watchVideoRewardNum+"金币");
             OnClose();
             _videoRewardBtn.gameObject.SetActive(false);
+            lingQu.gameObject.SetActive(false);
             signNum++;
             lastDay = today;
             PlayerPrefs.SetString(SignDataPrefs, today.ToString());

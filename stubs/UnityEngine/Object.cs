@@ -427,9 +427,12 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 world = position;
-            parentTransform?.children.Remove(this);
-            parentTransform = p;
-            p?.children.Add(this);
+            if (p != parentTransform)
+            {
+                parentTransform?.children.Remove(this);
+                parentTransform = p;
+                p?.children.Add(this);
+            }
             if (worldPositionStays)
             {
                 position = world;
