@@ -159,11 +159,6 @@ namespace UnityEngine
             Console.Error.WriteLine(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.Error.WriteLine("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + message);
@@ -332,7 +327,7 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            AsyncOperation op = new AsyncOperation { sceneName = sceneName };
+            AsyncOperation op = new AsyncOperation();
             EngineHost.RequestScene(sceneName, op);
             return op;
         }

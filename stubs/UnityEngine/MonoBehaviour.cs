@@ -88,6 +88,5 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation = true;
-        internal string sceneName;
     }
 }

@@ -353,11 +353,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return enabledFlag && gameObject.activeInHierarchy; }
-        }
     }
 
     public class Transform : Component, IEnumerable
@@ -366,7 +361,6 @@ namespace UnityEngine
         internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Vector3 localEulerAngles;
-        public Vector3 localScale = Vector3.one;
 
         public Transform parent
         {
@@ -459,11 +453,6 @@ namespace UnityEngine
             SetSiblingIndex(int.MaxValue);
         }
 
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
         public Transform Find(string path)
         {
             Transform current = this;
@@ -503,7 +492,6 @@ namespace UnityEngine
             go.transform = other;
             other.localPosition = localPosition;
             other.localEulerAngles = localEulerAngles;
-            other.localScale = localScale;
             other.parentTransform = parentTransform;
             other.children = children;
             if (parentTransform != null)
@@ -520,12 +508,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-
-        public Vector2 anchoredPosition
-        {
-            get { return localPosition; }
-            set { localPosition = value; }
-        }
 
         // Corners in world space from the centre and size: bottom-left, top-left, top-right, bottom-right.
         public void GetWorldCorners(Vector3[] fourCornersArray)

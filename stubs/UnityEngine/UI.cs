@@ -21,11 +21,6 @@ namespace UnityEngine.Events
             listeners.RemoveAll(l => l == call);
         }
 
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray())
