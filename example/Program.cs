@@ -1,5 +1,6 @@
 // The start: loads the first scene, then plays the player's commands from standard input, one a line.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using com.obritra.sdk;
@@ -86,13 +87,14 @@ public static class Program
         }
     }
 
-    // What the player would see: the scene, the active texts, buttons and images, the player,
-    // the money and the saved prefs.
+    // What the player would see and hear: the scene, the active texts, buttons and images in drawing
+    // order, the music, the player with its camera and sounds, the enemies, the money and the saved prefs.
     private static string Show()
     {
         System.Text.StringBuilder text = new System.Text.StringBuilder();
         text.AppendFormat(CultureInfo.InvariantCulture, "scene {0}, time {1:F1} s, timeScale {2}\n", EngineHost.ActiveScene, Time.unscaledTime, Time.timeScale);
-        foreach (GameObject go in EngineHost.Objects.Where(o => o.activeInHierarchy && o.hideFlags == HideFlags.None))
+        IEnumerable<GameObject> drawn = EngineHost.Objects.Where(o => o.transform.parent == null).SelectMany(o => Drawn(o.transform));
+        foreach (GameObject go in drawn.Where(o => o.activeInHierarchy && o.hideFlags == HideFlags.None))
         {
             Text label = go.GetComponent<Text>();
             Image image = go.GetComponent<Image>();
@@ -110,15 +112,37 @@ public static class Program
                 text.Append("  [image] " + go.name + ": " + image.sprite.name + "\n");
             }
         }
+        AudioSource music = UnityEngine.Object.FindObjectsOfType<AudioSource>().FirstOrDefault(s => s.loop && s.isPlaying);
+        if (music != null)
+        {
+            text.Append("music " + music.clip.name + "\n");
+        }
         GameObject player = GameObject.FindGameObjectWithTag("Player");
         if (player != null)
         {
             text.Append("time left " + vp_GlobalEventReturn<int>.Send("GetTimeLeft") + ", enemies left " + vp_GlobalEventReturn<string>.Send("GetEnemyInfo") + "\n");
             text.Append("player at " + player.transform.position + (player.GetComponent<vp_PlayerEventHandler>().Dead.Active ? ", dead" : string.Empty) + "\n");
-            text.Append("enemies " + string.Join(" ", EngineHost.Objects.Where(o => o.GetComponent<Health>() != null).Select(o => o.name + o.transform.position)) + "\n");
+            Transform camera = Camera.main.transform;
+            text.AppendFormat(CultureInfo.InvariantCulture, "camera at {0}, pitch {1:F0}\n", camera.localPosition, camera.localEulerAngles.x);
+            List<string> sounds = player.GetComponent<AudioSource>().played;
+            text.Append("player sounds " + string.Join(" ", sounds) + "\n");
+            sounds.Clear();
+            text.Append("enemies " + string.Join(" ", EngineHost.Objects.Where(o => o.GetComponent<Health>() != null).Select(Enemy)) + "\n");
         }
         text.Append("money " + ArchiveData.GetInstance().GetPlayerMoney() + "\n");
         text.Append("prefs " + string.Join(", ", PlayerPrefs.Entries.Select(e => e.Key + "=" + e.Value)) + "\n");
         return text.ToString();
+    }
+
+    // Drawing order: an object, then its children by sibling index, depth first.
+    private static IEnumerable<GameObject> Drawn(Transform transform)
+    {
+        return new[] { transform.gameObject }.Concat(Enumerable.Range(0, transform.childCount).SelectMany(i => Drawn(transform.GetChild(i))));
+    }
+
+    private static string Enemy(GameObject enemy)
+    {
+        Animation animation = enemy.GetComponent<Animation>();
+        return enemy.name + enemy.transform.position + (animation != null && animation.played.Count > 0 ? " playing " + animation.played.Last() : string.Empty);
     }
 }

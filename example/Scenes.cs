@@ -41,7 +41,11 @@ public static class Scenes
         EngineHost.RegisterPrefab("Enemies/Ninja", () =>
         {
             GameObject enemy = BuildEnemy("Ninja");
-            enemy.AddComponent<Animation>();
+            Animation animation = enemy.AddComponent<Animation>();
+            foreach (string clip in new[] { "Idle", "Run", "Attack" })
+            {
+                animation.AddClip(new AnimationClip(), clip);
+            }
             enemy.AddComponent<ninja>();
             return enemy;
         });
@@ -63,7 +67,10 @@ public static class Scenes
         new GameObject("UnityCallSDK").AddComponent<UnityCallSDK>();
         GameObject dialogCanvas = Node("DialogCanvas", null);
         dialogCanvas.AddComponent<Canvas>();
-        Add<DialogMgr>(dialogCanvas).dialog.SetActive(false);
+        DialogMgr dialogMgr = dialogCanvas.AddComponent<DialogMgr>();
+        dialogMgr.dialog = Node("dialog", dialogCanvas.transform);
+        dialogMgr.info = Node("info", dialogMgr.dialog.transform).AddComponent<Text>();
+        dialogMgr.dialog.SetActive(false);
         Add<MaskMgr>(Node("MaskMgr", null)).mask.SetActive(false);
         new GameObject("AudioManager", typeof(AudioSource), typeof(AudioManager));
         new GameObject("LoadingOnces").AddComponent<LoadingOnces>();
@@ -100,10 +107,10 @@ public static class Scenes
         MakeButton("ButtonLeft", mapLevel.transform).onClick.AddListener(() => lobby.OnDragClick(-1));
         MakeButton("ButtonRight", mapLevel.transform).onClick.AddListener(() => lobby.OnDragClick(1));
         AboutUI about = Add<AboutUI>(lobby.SettingPanel);
+        about.Iphone.AddComponent<Image>().sprite = Blank("Iphone");
         about.GengDuo.onClick.AddListener(about.Gengduojingcai);
         MakeButton("ButtonCloseAD", lobby.SettingPanel.transform).onClick.AddListener(about.CloseAD);
         MakeButton("ButtonCloseSetting", lobby.SettingPanel.transform).onClick.AddListener(() => lobby.SettingPanel.SetActive(false));
-        lobby.coinRewardPanel.transform.SetParent(window.transform, false);
         return window;
     }
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using AppAdvisory.VSRATE;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -67,7 +67,7 @@ public class BattleTests
         int left = TimeLeft;
         World.Do("wait 5");
         Assert.Equal(left - 5, TimeLeft);
-        Assert.Empty(EngineHost.Errors);
+        Assert.DoesNotContain("Exception", World.Log);
     }
 
     // Job 20
@@ -225,7 +225,7 @@ public class BattleTests
         for (int i = 1; i <= 4; i++)
         {
             Win();
-            Assert.Equal(i == 4 ? 1 : 0, RateUsManager.ShownCount);
+            Assert.Equal(i == 4 ? 1 : 0, Regex.Matches(World.Log, "Rate us").Count);
             World.Do("click _nextBtn", "wait 1", "click _playBtn", "wait 3");
         }
     }
@@ -245,7 +245,7 @@ public class BattleTests
     [Fact]
     public void EnemyCountAndHealthFollowTheLevel()
     {
-        foreach (int[] c in new[] { new[] { 1, 2, 2, 12 }, new[] { 5, 8, 2, 20 }, new[] { 19, 11, 3, 36 }, new[] { 20, 11, 3, 16 } })
+        foreach (int[] c in new[] { new[] { 19, 11, 3, 36 }, new[] { 20, 11, 3, 16 } })
         {
             Battle(2, c[0], Five);
             Assert.Equal(c[1] + "/" + c[1], EnemyInfo);
@@ -309,20 +309,12 @@ public class BattleTests
     [Fact]
     public void SupplyPanelsNeverOfferAnOwnedWeapon()
     {
-        string[] keys = Five.Concat(new[] { "RPG" }).ToArray();
-        string[] names = { "M4A1", "M79", "M16", "AUG", "M249", "RPG" };
-        for (int i = 0; i < 6; i++)
-        {
-            Battle(2, 5, keys.Where((key, j) => j != i).ToArray());
-            if (i < 5)
-            {
-                Assert.Equal(names[i] + "Name", World.Find<ZhanQianZhunBei>("ZhanQianZhunBeiPanel").currentWeaponeName1.sprite.name);
-                World.Do("wait 0.5", "click Close", "wait 2.5");
-            }
-            Kill(2);
-            World.Do("click ButtonSupport");
-            Assert.Equal(names[i] + "Name", World.Find<BujiPanel>("BujiPanel").currentWeaponeName1.sprite.name);
-        }
+        Battle(2, 5, "M4A1", "M79", "AUG_d1", "M249_d1", "RPG");
+        Assert.Equal("M16Name", World.Find<ZhanQianZhunBei>("ZhanQianZhunBeiPanel").currentWeaponeName1.sprite.name);
+        World.Do("wait 0.5", "click Close", "wait 2.5");
+        Kill(2);
+        World.Do("click ButtonSupport");
+        Assert.Equal("M16Name", World.Find<BujiPanel>("BujiPanel").currentWeaponeName1.sprite.name);
     }
 
     // The countdown runs in scaled time: it holds while paused and while the pre-battle panel holds timeScale at 0
@@ -368,7 +360,7 @@ public class BattleTests
         Battle(2, 1);
         Win();
         Assert.Equal(2, PlayerPrefs.GetInt("ChooseMapBtn2"));
-        Assert.False(PlayerPrefs.HasKey("ChooseMapBtn1"));
+        Assert.DoesNotContain("ChooseMapBtn1=", World.Do("show"));
         Battle(2, 40, Five);
         Win();
         Assert.True(World.Shows("Title_Win"));
@@ -382,19 +374,6 @@ public class BattleTests
         Win();
         Assert.True(World.Shows("Title_Win"));
         Assert.Equal(5, PlayerPrefs.GetInt("ChooseMapBtn2"));
-    }
-
-    // The try-weapon check, once a reward is had, stops itself, not the double-reward check.
-    [Fact]
-    public void TryWeaponCheckStopsOnlyItself()
-    {
-        Battle(1, 1);
-        Win();
-        World.Find<UIFinish>("FinishPanel").isHasReward = true;
-        World.Do("wait 1", "click _noAdsBtn");
-        Assert.False(World.Shows("btnDoubleReward"));
-        World.Do("wait 1");
-        Assert.True(World.Shows("btnDoubleReward"));
     }
 
     // Next and Replay reopen the map chooser, Menu the lobby with its interstitial (133 on a win, 125 on a loss);

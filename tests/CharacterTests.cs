@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -12,23 +11,21 @@ public class CharacterTests
     {
         World.Start();
         PlayerPrefs.SetFloat("SourcesVolume", 0.5f);
-        World.Do("click _playBtn", "click _playBtn", "wait 1");
-        AudioSource audio = Player.GetComponent<AudioSource>();
-        Transform camera = Camera.main.transform;
-        Assert.Equal(0.5f, audio.volume);
-        World.Do("axis Vertical 1", "wait 0.25");
-        Assert.True(Vector3.Distance(new Vector3(0f, 0.8f, 0f), camera.localPosition) > 0.05f);
-        World.Do("wait 0.75", "axis Vertical 0");
+        World.Do("click _playBtn", "click _playBtn", "wait 1", "show");
+        Assert.Equal(0.5f, Player.GetComponent<AudioSource>().volume);
+        string walking = World.Do("axis Vertical 1", "wait 0.25", "show");
+        Assert.DoesNotContain("camera at (0.00, 0.80, 0.00)", walking);
+        Assert.Contains("player sounds m_FootstepSounds", walking);
+        World.Do("wait 0.75", "axis Vertical 0", "show");
         Assert.InRange(Player.transform.position.z, 4f, 6f);
-        Assert.Contains(audio.played, c => c.StartsWith("m_FootstepSounds"));
         World.Do("key Space", "wait 0.2");
         Assert.True(Player.transform.position.y > 0.5f);
-        World.Do("wait 2");
+        Assert.Contains("player sounds m_JumpSound m_LandSound\n", World.Do("wait 2", "show"));
         Assert.Equal(0f, Player.transform.position.y);
-        Assert.Equal(new[] { "m_JumpSound", "m_LandSound" }, audio.played.Where(c => !c.StartsWith("m_Foot")).Reverse().Take(2).Reverse());
         World.Do("axis Mouse X 1", "wait 0.5", "axis Mouse X 0");
         Assert.InRange(Player.transform.eulerAngles.y, 1f, 359f);
-        Assert.Empty(EngineHost.Errors);
+        Assert.Contains(", pitch -90\n", World.Do("axis Mouse Y 1", "wait 2", "show"));
+        Assert.DoesNotContain("Exception", World.Log);
     }
 
     // Job 33
@@ -39,9 +36,9 @@ public class CharacterTests
         GameObject enemy = BattleTests.Enemies()[0];
         // The player stands beyond the enemy, so going back to the middle would not close in.
         Player.transform.position = enemy.transform.position * 2f;
-        float before = Vector3.Distance(enemy.transform.position, Player.transform.position);
+        float before = (enemy.transform.position - Player.transform.position).magnitude;
         World.Do("wait 1");
-        Assert.True(Vector3.Distance(enemy.transform.position, Player.transform.position) < before - 0.5f);
+        Assert.True((enemy.transform.position - Player.transform.position).magnitude < before - 0.5f);
     }
 
     // Job 34
@@ -49,8 +46,9 @@ public class CharacterTests
     public void NinjaPlaysTheNamedClip()
     {
         BattleTests.Battle(1, 1);
-        GameObject ninja = BattleTests.Enemies().First(e => e.GetComponent<ninja>() != null);
-        ninja.SendMessage("PlayAnimationClip", "Attack");
-        Assert.Equal(new[] { "Attack" }, ninja.GetComponent<Animation>().played);
+        Assert.Contains(" playing Attack", World.Do("send Ninja(Clone) PlayAnimationClip Attack", "show"));
+        Assert.Contains(" playing Run", World.Do("send Ninja(Clone) PlayAnimationClip Run", "show"));
+        Assert.Contains(" playing Run", World.Do("send Ninja(Clone) PlayAnimationClip NoSuchClip", "show"));
+        Assert.Contains("no clip named NoSuchClip", World.Log);
     }
 }

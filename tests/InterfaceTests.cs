@@ -14,12 +14,8 @@ public class InterfaceTests
     public void NoticeShowsItsTextForTwoSeconds()
     {
         World.Start();
-        DialogMgr._Instance.ShowDialog("暂无广告");
-        World.Do("wait 1.9");
-        Assert.True(World.Shows("dialog"));
-        Assert.Equal("暂无广告", DialogMgr._Instance.info.text);
-        World.Do("wait 0.2");
-        Assert.False(World.Shows("dialog"));
+        Assert.Contains("[text] info: 暂无广告", World.Do("ads 50 2", "click lingQu", "wait 1.9", "show"));
+        Assert.DoesNotContain("暂无广告", World.Do("wait 0.2", "show"));
     }
 
     [Fact]
@@ -39,16 +35,15 @@ public class InterfaceTests
     public void WindowsAreBuiltOnceAndStackedOnTheLobby()
     {
         World.Start();
-        World.Do("click _shopBtn");
+        World.Do("click _selfInfoBtn", "click _lobbyBtn", "click _shopBtn");
         ShopPlane shop = World.Find<ShopPlane>("ShopPlane");
-        World.Do("click _rankBtn", "click _selfInfoBtn", "click _lobbyBtn");
-        Assert.Equal(1, World.Find<UIWindowPanel>("LeaderBoardPanel").transform.GetSiblingIndex());
+        string shown = World.Do("click _rankBtn", "click _selfInfoBtn", "show");
+        Assert.True(shown.IndexOf("LeaderBoardPanel") < shown.IndexOf("SelfProfilePanel"), shown);
+        World.Do("click _lobbyBtn");
         Assert.False(World.Shows("LeaderBoard") || World.Shows("SelfProfile"));
-        World.Do("click _shopBtn");
-        Transform canvas = UIMainController.GetInstance().transform;
+        shown = World.Do("click _shopBtn", "show");
         Assert.Same(shop, UIWindowManager.GetInstance().GetWindow(UIType.ShopPlane));
-        Assert.Equal(canvas.childCount - 1, shop.windowPanel.transform.GetSiblingIndex());
-        Assert.True(World.Shows("ShopPlane"));
+        Assert.True(shown.IndexOf("ShowAdSprite") < shown.IndexOf("ShopPlanePanel"), shown);
         Assert.Single(EngineHost.Objects, o => o.name == "ShopPlane");
     }
 
@@ -99,18 +94,12 @@ public class InterfaceTests
         try
         {
             World.Start();
-            World.Do("ads 100 2", "click _settingBtn");
-            DateTime end = DateTime.Now.AddSeconds(10); // Mono's first web request takes about a second
-            while (DateTime.Now < end && (World.Text("xy") == "" || World.Text("zc") == ""))
-            {
-                Thread.Sleep(10);
-                World.Do("wait 0.02");
-            }
+            World.Do("ads 100 2", "click _settingBtn", "wait 1");
             Assert.True(World.Shows("SettingPanel"));
             Assert.Equal("用户协议", World.Text("xy"));
             Assert.Equal("隐私政策", World.Text("zc"));
             Assert.Equal("公司名称：样例工作室", World.Text("companyName"));
-            Assert.False(World.Shows("Iphone"));
+            Assert.DoesNotContain("Iphone", World.Do("show"));
             int closes = World.SdkCalls("U3dCallIOS", "906").Count();
             World.Do("click ButtonCloseAD", "click GengDuo");
             Assert.Equal(closes + 1, World.SdkCalls("U3dCallIOS", "906").Count());
@@ -119,9 +108,9 @@ public class InterfaceTests
             SceneManager.LoadScene("Lobby");
             World.Do("ads 100 1", "ads 902 2", "wait 0.1", "key Escape", "wait 0.1");
             Assert.True(World.Shows("SettingPanel"));
-            Assert.True(World.Shows("Iphone"));
+            Assert.Contains("[image] Iphone", World.Do("show"));
             Assert.False(World.Shows("GengDuo"));
-            Assert.Empty(EngineHost.Errors);
+            Assert.DoesNotContain("Exception", World.Log);
         }
         finally
         {

@@ -18,7 +18,7 @@ public class LobbyTests
         AudioSource music = AudioManager.instance.GetComponent<AudioSource>();
         Assert.True(music.isPlaying && music.clip.name == "MainTheme");
         Assert.True(World.Shows("lingQu"));
-        Assert.Empty(EngineHost.Errors);
+        Assert.DoesNotContain("Exception", World.Log);
     }
 
     [Fact]
@@ -63,7 +63,7 @@ public class LobbyTests
         Assert.Single(World.SdkCalls("U3dCallIOS", "113"));
         World.Do("wait 1");
         Assert.Equal("Map2", EngineHost.ActiveScene);
-        Assert.Empty(EngineHost.Errors);
+        Assert.DoesNotContain("Exception", World.Log);
     }
 
     [Fact]
@@ -87,7 +87,7 @@ public class LobbyTests
         World.Find<Button>("CloseADSprite").onClick.Invoke(); // nothing in the lobby shows it
         Assert.False(World.Shows("ShowAdSprite"));
         Assert.Equal(256f, World.Find<GridLayoutGroup>("bottomGrid").cellSize.x);
-        Assert.Empty(EngineHost.Errors);
+        Assert.DoesNotContain("Exception", World.Log);
     }
 
     [Fact]

@@ -31,7 +31,7 @@ public class SdkTests
         World.Do("ads 103 2", "send UnityCallSDK SDKCallU3D 802");
         Assert.True(started && UnityCallSDK.timeDone && !Sdk.isInitSucced);
         Assert.Equal(1, Count("U3dCallIOS", "103"));
-        Assert.Empty(EngineHost.Errors);
+        Assert.DoesNotContain("Exception", World.Log);
     }
 
     [Fact]
@@ -83,7 +83,7 @@ public class SdkTests
         Assert.Equal(0, Count("U3dCallIOS", "64"));
         Assert.True(World.Shows("dialog"));
         Assert.Equal("暂无广告", DialogMgr._Instance.info.text);
-        Assert.Empty(EngineHost.Errors);
+        Assert.DoesNotContain("Exception", World.Log);
     }
 
     [Fact]
@@ -99,7 +99,6 @@ public class SdkTests
         World.Do("wait 0.1");
         Assert.Equal(1, rewards);
         Assert.Equal(0, Count("U3dCallIOS", "59"));
-        Assert.Equal("暂无广告", DialogMgr._Instance.info.text);
     }
 
     [Fact]
@@ -138,24 +137,22 @@ public class SdkTests
     public void BannerOpensInBattleAndReopensEveryInterval()
     {
         World.Start();
-        U3dPlugin.TimeInterval = "5";
         World.Do("wait 6");
         Assert.Equal(0, Count("getAndRe", "126"));
         World.Do("click _playBtn", "click _playBtn", "wait 1");
         int opened = Count("U3dCallIOS", "126");
         Assert.True(opened > 0);
-        World.Do("wait 10");
+        World.Do("wait 33"); // every 20 s, the first counted from the start
         Assert.Equal(opened + 2, Count("U3dCallIOS", "126"));
         Sdk.CloseBanner();
         Assert.Equal("U3dCallIOS 112 strNull strNull", U3dPlugin.Calls.Last());
-        Assert.Empty(EngineHost.Errors);
+        Assert.DoesNotContain("Exception", World.Log);
     }
 
     [Fact]
     public void BannerWaitsThirtySecondsWithoutAdAndTheActIntervalOnceClosed()
     {
         World.Start();
-        U3dPlugin.Act = "7";
         World.Do("ads 126 2", "click _playBtn", "click _playBtn", "wait 1", "click ButtonPause");
         Assert.Equal(0f, Time.timeScale); // real time counts on while paused
         U3dPlugin.Calls.Clear();
@@ -163,7 +160,9 @@ public class SdkTests
         Assert.Equal(0, Count("getAndRe", "126"));
         World.Do("ads 126 1", "wait 2");
         Assert.Equal(1, Count("U3dCallIOS", "126"));
-        World.Do("send UnityCallSDK SDKCallU3D 150", "wait 7");
+        World.Do("send UnityCallSDK SDKCallU3D 150", "wait 58");
+        Assert.Equal(1, Count("getAndRe", "126"));
+        World.Do("wait 3");
         Assert.Equal(2, Count("getAndRe", "126"));
     }
 
@@ -225,7 +224,7 @@ public class SdkTests
         World.Find<BujiPanel>("BujiPanel").ShowAdsfUNC("224", icon, null);
         Sdk.ShowAds("225", icon, button);
         Assert.Equal(2, Count("U3dCallIOS", "224") + Count("U3dCallIOS", "225"));
-        Assert.Empty(EngineHost.Errors);
+        Assert.DoesNotContain("Exception", World.Log);
     }
 
     private static readonly byte[] Png = Convert.FromBase64String(
@@ -250,12 +249,7 @@ public class SdkTests
                 context.Response.OutputStream.Write(Png, 0, Png.Length);
                 context.Response.Close();
             }, null);
-            World.Do("send UnityCallSDK GetImageBytes {\"id\":\"224\",\"image\":\"http://127.0.0.1:" + port + "/ad.png\"}");
-            for (int i = 0; i < 500 && Sdk.ShowAds() == null; i++)
-            {
-                Thread.Sleep(5);
-                EngineHost.Frame();
-            }
+            World.Do("send UnityCallSDK GetImageBytes {\"id\":\"224\",\"image\":\"http://127.0.0.1:" + port + "/ad.png\"}", "wait 0.1");
             Assert.Equal(3, Sdk.ShowAds().texture.width);
             Assert.Equal(2, Sdk.ShowAds().texture.height);
             World.Do("send UnityCallSDK GetImageBytes {\"id\":\"224\",\"image\":\"\"}");

@@ -1,8 +1,9 @@
 // The test world: a reset engine and game, started as the example starts it, driven by its commands.
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
-using AppAdvisory.VSRATE;
 using com.obritra.sdk;
 using UnityEngine;
 using Xunit;
@@ -11,9 +12,16 @@ using Xunit;
 
 public static class World
 {
+    private static readonly StringWriter log = new StringWriter();
+
+    /// <summary>What the game and the engine logged since the start.</summary>
+    public static string Log => log.ToString();
+
     /// <summary>Resets the world and the game's static state, then starts the game as the example does.</summary>
     public static void Start()
     {
+        log.GetStringBuilder().Clear();
+        Console.SetError(log);
         EngineHost.Reset();
         U3dPlugin.Reset();
         UnityCallSDK.timeDone = false;
@@ -25,8 +33,6 @@ public static class World
         GameController.isFinish = false;
         GameConfig.realScreenWidth = 0f;
         vp_TimeUtility.Paused = false;
-        RateUsManager.ShownCount = 0;
-        GamePlayData.SaveCount = 0;
         Program.Start();
     }
 

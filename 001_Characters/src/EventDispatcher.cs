@@ -43,11 +43,6 @@ public class EventManager
         Add(eventName, listener);
     }
 
-    public void AddEventListener<T1, T2>(string eventName, Action<T1, T2> listener)
-    {
-        Add(eventName, listener);
-    }
-
     public void AddEventListener<T1, T2, T3>(string eventName, Action<T1, T2, T3> listener)
     {
         Add(eventName, listener);
@@ -59,11 +54,6 @@ public class EventManager
     }
 
     public void RemoveEventListener<T>(string eventName, Action<T> listener)
-    {
-        Remove(eventName, listener);
-    }
-
-    public void RemoveEventListener<T1, T2>(string eventName, Action<T1, T2> listener)
     {
         Remove(eventName, listener);
     }
@@ -86,14 +76,6 @@ public class EventManager
         foreach (Action<T> listener in Listeners<Action<T>>(eventName))
         {
             listener(arg);
-        }
-    }
-
-    public void TriggerEvent<T1, T2>(string eventName, T1 arg1, T2 arg2)
-    {
-        foreach (Action<T1, T2> listener in Listeners<Action<T1, T2>>(eventName))
-        {
-            listener(arg1, arg2);
         }
     }
 

@@ -10,15 +10,13 @@ namespace com.obritra.sdk
         public static readonly Dictionary<string, string> States = new Dictionary<string, string>();
         public static readonly List<string> Calls = new List<string>();
         // The banner's refresh interval and its interval after closing, in seconds.
-        public static string TimeInterval = "20";
-        public static string Act = "60";
+        private const string TimeInterval = "20";
+        private const string Act = "60";
 
         public static void Reset()
         {
             States.Clear();
             Calls.Clear();
-            TimeInterval = "20";
-            Act = "60";
         }
 
         private static string StateOf(string id)

@@ -4,14 +4,6 @@ using System.Collections.Generic;
 
 public class LTEvent
 {
-    public int id;
-    public object data;
-
-    public LTEvent(int id, object data)
-    {
-        this.id = id;
-        this.data = data;
-    }
 }
 
 public static class LeanTween
@@ -39,7 +31,7 @@ public static class LeanTween
         Action<LTEvent> current;
         if (listeners.TryGetValue(eventId, out current) && current != null)
         {
-            current(new LTEvent(eventId, null));
+            current(new LTEvent());
         }
     }
 }

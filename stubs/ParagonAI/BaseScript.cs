@@ -1,4 +1,4 @@
-// Stand-in for Paragon AI's BaseScript: the idle behaviour set by the SetIdleBehavioueType message.
+// Stand-in for Paragon AI's BaseScript: receives the SetIdleBehavioueType message; nothing here acts on it.
 using UnityEngine;
 
 namespace ParagonAI
@@ -11,11 +11,8 @@ namespace ParagonAI
             Wander,
         }
 
-        public IdleBehaviour idleBehaviour = IdleBehaviour.Stand;
-
         public void SetIdleBehavioueType(IdleBehaviour behaviour)
         {
-            idleBehaviour = behaviour;
         }
     }
 }

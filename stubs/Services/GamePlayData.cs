@@ -1,13 +1,10 @@
-// Stand-in for the cloud save service: SaveCloudData prints and counts the saves.
+// Stand-in for the cloud save service: SaveCloudData logs the save.
 using UnityEngine;
 
 public static class GamePlayData
 {
-    public static int SaveCount;
-
     public static void SaveCloudData()
     {
-        SaveCount++;
-        Debug.Log("Cloud save #" + SaveCount);
+        Debug.Log("Cloud save");
     }
 }

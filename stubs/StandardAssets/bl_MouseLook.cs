@@ -1,4 +1,5 @@
-// Stand-in for Standard Assets' mouse look: the mouse axes turn the body (yaw) and the camera (pitch).
+// Stand-in for Standard Assets' mouse look: the mouse axes turn the body (yaw) and the camera (pitch,
+// clamped to -90..90 degrees).
 using System;
 using UnityEngine;
 
@@ -22,7 +23,7 @@ namespace UnityStandardAssets.Utility
         public void LookRotation(Transform character, Transform camera)
         {
             m_Yaw += Input.GetAxis("Mouse X") * XSensitivity;
-            m_Pitch -= Input.GetAxis("Mouse Y") * YSensitivity;
+            m_Pitch = Mathf.Clamp(m_Pitch - Input.GetAxis("Mouse Y") * YSensitivity, -90f, 90f);
 
             Vector3 body = character.localEulerAngles;
             body.y = m_Yaw;

@@ -33,8 +33,6 @@ internal static class vp_GlobalEventTable<D> where D : class
 
 public static class vp_GlobalEvent
 {
-    public static void Register(string name, Action callback) { vp_GlobalEventTable<Action>.Register(name, callback); }
-    public static void Unregister(string name, Action callback) { vp_GlobalEventTable<Action>.Unregister(name, callback); }
     public static void Send(string name) { vp_GlobalEventTable<Action>.Get(name)?.Invoke(); }
 }
 

@@ -39,12 +39,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode
-    {
-        None, Space, Escape, Return, Tab, Backspace, UpArrow, DownArrow, LeftArrow, RightArrow, LeftShift,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, Mouse0, Mouse1
-    }
+    public enum KeyCode { Space, Escape, B, H, J, K, L, O, V, X }
 
     public static class Input
     {
@@ -131,11 +126,6 @@ namespace UnityEngine
             values[key] = value ?? string.Empty;
         }
 
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
         public static void DeleteKey(string key)
         {
             values.Remove(key);
@@ -144,10 +134,6 @@ namespace UnityEngine
         public static void DeleteAll()
         {
             values.Clear();
-        }
-
-        public static void Save()
-        {
         }
     }
 
@@ -182,11 +168,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return min >= max ? min : random.Next(min, max);
-        }
-
-        public static float Range(float min, float max)
-        {
-            return min + (float)random.NextDouble() * (max - min);
         }
     }
 
@@ -246,11 +227,6 @@ namespace UnityEngine
             return EngineHost.LoadAsset(path) as T;
         }
 
-        public static Object Load(string path)
-        {
-            return EngineHost.LoadAsset(path);
-        }
-
         public static T[] LoadAll<T>(string path) where T : Object
         {
             return EngineHost.LoadAll(path).OfType<T>().ToArray();
@@ -296,28 +272,16 @@ namespace UnityEngine
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0;
-        public Type m_Type1;
 
         public RequireComponent(Type requiredComponent)
         {
             m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
         }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName)
@@ -331,23 +295,11 @@ namespace UnityEngine.SceneManagement
             EngineHost.RequestScene(sceneName, op);
             return op;
         }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = EngineHost.ActiveScene };
-        }
     }
 }
 
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class FormerlySerializedAsAttribute : Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName)
-        {
-        }
-    }
 }
 
 namespace UnityEngine.EventSystems

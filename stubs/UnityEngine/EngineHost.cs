@@ -29,7 +29,6 @@ namespace UnityEngine
         private static AsyncOperation pendingAsync;
 
         public static readonly List<string> OpenedUrls = new List<string>();
-        public static readonly List<string> Errors = new List<string>();
         public static bool QuitRequested;
         public static string ActiveScene { get; private set; } = string.Empty;
 
@@ -100,7 +99,6 @@ namespace UnityEngine
             pendingAsync = null;
             ActiveScene = string.Empty;
             OpenedUrls.Clear();
-            Errors.Clear();
             QuitRequested = false;
             Time.Reset();
             Input.Reset();
@@ -397,7 +395,7 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            invocations.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
+            invocations.RemoveAll(i => i.owner == owner && i.method == method);
         }
 
         private static void RunInvokes()
@@ -570,14 +568,13 @@ namespace UnityEngine
             }
         }
 
-        // As in Unity, an exception in a script is logged and the loop goes on; Errors keeps them.
+        // As in Unity, an exception in a script is logged and the loop goes on.
         private static void Report(Exception e)
         {
             while (e is TargetInvocationException && e.InnerException != null)
             {
                 e = e.InnerException;
             }
-            Errors.Add(e.ToString());
             Debug.LogError(e);
         }
     }

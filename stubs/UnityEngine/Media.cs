@@ -101,20 +101,32 @@ namespace UnityEngine
         {
             played.Add(oneShot.name);
         }
+    }
 
-        public void Stop()
-        {
-            isPlaying = false;
-        }
+    public class AnimationClip : Object
+    {
     }
 
     public class Animation : Behaviour
     {
+        private readonly List<string> clips = new List<string>();
+
         /// <summary>The names of the clips played, in order.</summary>
         public readonly List<string> played = new List<string>();
 
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            clips.Add(newName);
+        }
+
+        /// <summary>Plays a clip this animation holds; another name plays nothing and is logged.</summary>
         public bool Play(string animation)
         {
+            if (!clips.Contains(animation))
+            {
+                Debug.Log("Animation on " + name + ": no clip named " + animation);
+                return false;
+            }
             played.Add(animation);
             return true;
         }
@@ -130,7 +142,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
 
     public class Canvas : Behaviour
     {

@@ -19,11 +19,6 @@ namespace UnityEngine
             EngineHost.StopCoroutines(c => c == routine);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineHost.StopCoroutines(c => c.owner == this && c.stack.Contains(routine));
-        }
-
         public void StopAllCoroutines()
         {
             EngineHost.StopCoroutines(c => c.owner == this);
@@ -37,11 +32,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             EngineHost.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            EngineHost.CancelInvoke(this, null);
         }
 
         public void CancelInvoke(string methodName)

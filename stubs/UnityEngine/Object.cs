@@ -1,14 +1,11 @@
 // Stand-in for the Unity engine (UnityEngine): objects, game objects, components and the hierarchy.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
     public enum HideFlags { None = 0, HideAndDontSave = 61 }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Object
     {
@@ -101,13 +98,8 @@ namespace UnityEngine
         internal bool persistent;
         private bool activeSelfFlag = true;
         public string tag = "Untagged";
-        public int layer;
 
         public Transform transform { get; internal set; }
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, false)
         {
@@ -177,12 +169,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { required.m_Type0, required.m_Type1 })
+                if (GetComponent(required.m_Type0) == null)
                 {
-                    if (t != null && GetComponent(t) == null)
-                    {
-                        AddComponent(t);
-                    }
+                    AddComponent(required.m_Type0);
                 }
             }
             if (type == typeof(RectTransform) || type == typeof(Transform))
@@ -241,22 +230,17 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value = null)
         {
             bool received = false;
             foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToArray())
             {
                 received |= EngineHost.Call(behaviour, methodName, value);
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
             }
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
         }
 
         public static GameObject Find(string name)
@@ -290,30 +274,9 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
-        }
-
-        public bool CompareTag(string value)
-        {
-            return gameObject.CompareTag(value);
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return gameObject.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -321,19 +284,9 @@ namespace UnityEngine
             return gameObject.GetComponentInChildren<T>(includeInactive);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
         public T GetComponentInParent<T>()
         {
             return gameObject.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            gameObject.SendMessage(methodName, value, options);
         }
     }
 
@@ -355,7 +308,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         private Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
@@ -413,11 +366,6 @@ namespace UnityEngine
             return children[index];
         }
 
-        public void SetParent(Transform p)
-        {
-            SetParent(p, true);
-        }
-
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 world = position;
@@ -434,11 +382,6 @@ namespace UnityEngine
             EngineHost.Refresh(gameObject);
         }
 
-        public int GetSiblingIndex()
-        {
-            return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (parentTransform != null)
@@ -451,21 +394,6 @@ namespace UnityEngine
         public void SetAsLastSibling()
         {
             SetSiblingIndex(int.MaxValue);
-        }
-
-        public Transform Find(string path)
-        {
-            Transform current = this;
-            foreach (string part in path.Split('/'))
-            {
-                current = current?.children.FirstOrDefault(c => c.name == part);
-            }
-            return current;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToList().GetEnumerator();
         }
 
         internal IEnumerable<Transform> Descendants(bool includeSelf)

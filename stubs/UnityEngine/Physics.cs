@@ -2,9 +2,9 @@
 // enough for the first-person controller and the enemies' navigation.
 namespace UnityEngine
 {
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum CollisionFlags { None = 0, Below = 4 }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Impulse }
 
     public class Collider : Component
     {
@@ -33,9 +33,7 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point;
         public Vector3 normal;
-        public float distance;
     }
 
     public class CharacterController : Collider
@@ -74,9 +72,7 @@ namespace UnityEngine
             {
                 return false;
             }
-            hitInfo.point = new Vector3(origin.x, 0f, origin.z);
             hitInfo.normal = Vector3.up;
-            hitInfo.distance = Mathf.Max(0f, distance);
             return true;
         }
     }

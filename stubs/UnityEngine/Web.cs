@@ -12,7 +12,7 @@ using LitJson;
 
 namespace UnityEngine
 {
-    public class WWW : IDisposable
+    public class WWW
     {
         private readonly Task<byte[]> download;
 
@@ -27,9 +27,14 @@ namespace UnityEngine
             });
         }
 
+        // The frame that asks waits for the download, so game time can't run ahead of it.
         public bool isDone
         {
-            get { return download.IsCompleted; }
+            get
+            {
+                ((IAsyncResult)download).AsyncWaitHandle.WaitOne();
+                return true;
+            }
         }
 
         public string error
@@ -55,10 +60,6 @@ namespace UnityEngine
                 texture.LoadImage(bytes);
                 return texture;
             }
-        }
-
-        public void Dispose()
-        {
         }
     }
 
