@@ -15,8 +15,7 @@ public class LobbyTests
         Assert.Equal("Head0", World.Find<Image>("_selfHeadImg").sprite.name);
         Image flag = World.Find<Image>("_countryBg");
         Assert.True(flag.enabled && flag.sprite.name == "CN");
-        AudioSource music = AudioManager.instance.GetComponent<AudioSource>();
-        Assert.True(music.isPlaying && music.clip.name == "MainTheme");
+        Assert.Contains("music MainTheme\n", World.Do("show"));
         Assert.True(World.Shows("lingQu"));
         Assert.DoesNotContain("Exception", World.Log);
     }
