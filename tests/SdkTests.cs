@@ -91,8 +91,9 @@ public class SdkTests
     {
         World.Start();
         int rewards = 0;
-        U3dPlugin.States["50"] = null; // no answer: read as "0", the ad is still asked for
-        Assert.Equal("0", UnityCallSDK.U3dCallSDKReturnString("50")[0]);
+        U3dPlugin.States["50"] = null; // no answer: read as "2", no ad
+        Assert.Equal("2", UnityCallSDK.U3dCallSDKReturnString("50")[0]);
+        World.Do("ads 50 0");
         Sdk.Cloth(() => rewards++);
         World.Do("ads 59 3");
         Sdk.UnLockRPG_7(() => rewards += 10);

@@ -180,9 +180,9 @@ public class AboutUI : MonoBehaviour
         Debug.Log("info==" + info);
         WWW w = new WWW(info);
         yield return w;
-        // The yield resumes only after the request is done, so this branch runs whether or not it
-        // succeeded.
-        if (w.isDone)
+        // The yield resumes only after the request is done; a failed request leaves the texts as
+        // they were.
+        if (w.isDone && string.IsNullOrEmpty(w.error))
         {
             info = w.text;
 
@@ -205,7 +205,11 @@ public class AboutUI : MonoBehaviour
             }
             StartCoroutine(ChangeSize());
         }
-
+        else
+        {
+            Debug.Log("load " + info + " failed: " + w.error);
+        }
+        w.Dispose();
     }
     private IEnumerator ChangeSize()
     {

@@ -355,7 +355,7 @@ public class GameController : MonoBehaviour, EventListener
         vp_Utility.Activate(buji.gameObject, true);
         SingleData<UnityCallSDK>.Instance.mapLevelindex =
             GameConst.GetInstance().currentMapName + "_" + level + "_" + (levelOpenIndex += 1);
-        UnityCallSDK.U3dCallSDKGameProgress("Game_ZDBJ", GameConst.GetInstance().currentMapName + "_" + level + "_" + (levelOpenIndex+=1));
+        UnityCallSDK.U3dCallSDKGameProgress("Game_ZDBJ", GameConst.GetInstance().currentMapName + "_" + level + "_" + levelOpenIndex);
         Time.timeScale = 0;
     }
 
@@ -364,14 +364,15 @@ public class GameController : MonoBehaviour, EventListener
     //游戏暂停
     void OnGamePause(LTEvent obj)
     {
-        // Each event flips pause, and the status follows so Update stops the timer and the checks.
+        // Each event flips pause. During the game the status follows, so Update stops the timer and
+        // the checks; a finished mission keeps its status.
         vp_TimeUtility.Paused = !vp_TimeUtility.Paused;
         vp_Utility.Activate(rt_Pause.gameObject, vp_TimeUtility.Paused);
-        if (vp_TimeUtility.Paused)
+        if (vp_TimeUtility.Paused && curStatu == GameStatu.INGAME)
         {
             SetGameStatu(GameStatu.PAUSED);
         }
-        else
+        else if (!vp_TimeUtility.Paused && curStatu == GameStatu.PAUSED)
         {
             SetGameStatu(GameStatu.INGAME);
         }

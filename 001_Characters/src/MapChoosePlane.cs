@@ -160,6 +160,7 @@ public class MapChoosePlane : UIBaseWindow, EventListener
             if (signNum >= 10)
             {
                 PlayerPrefs.DeleteKey(SignNumPrefs);
+                signNum = 0;
             }
             lingQu.gameObject.SetActive(true);
         }

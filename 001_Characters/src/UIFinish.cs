@@ -104,6 +104,8 @@ public class UIFinish : MonoBehaviour
         EventDispatcher.GetInstance().GetEventManagerInstance.RemoveEventListener<string>("On_GooglePlay_PurchaseSuccess", OnMoneyPurchasedSuccess);
         EventDispatcher.GetInstance().GetEventManagerInstance.RemoveEventListener<string>("On_GooglePlay_PurchaseFailed", OnMoneyPurchaseFailed);
         btnDoubleReward.onClick.RemoveListener(OnDoubleClicked);
+        CancelInvoke("CheckRewardVideoState");
+        CancelInvoke("CheckTryWeaponRewardVideoState");
         isDoubleReward = false;
         ShowHideBanner(false);
     }
@@ -384,7 +386,7 @@ public class UIFinish : MonoBehaviour
         if (txtReward != null)
         {
             int diff = to - from;
-            int normal = Mathf.CeilToInt((float) diff / (float) time);
+            int normal = Mathf.CeilToInt((float) Mathf.Abs(diff) / (float) time) * (diff < 0 ? -1 : 1);
             while (from != to)
             {
                 if (Mathf.Abs(to - from) >= Mathf.Abs(normal))

@@ -9,8 +9,8 @@ public class UIWindowPanel : MonoBehaviour
 
 	private void Awake()
 	{
-		// The Image sits on this same object, so ShowBg and HideBg toggle the whole panel
-		// GameObject.
+		// The Image sits on this same object, so ShowBg and HideBg toggle only the Image and the
+		// window under the panel stays.
 		this.bgImage = base.GetComponent<Image>();
 	}
 
@@ -21,12 +21,12 @@ public class UIWindowPanel : MonoBehaviour
 
 	public void ShowBg()
 	{
-		this.bgImage.gameObject.SetActive(true);
+		this.bgImage.enabled = true;
 	}
 
 	public void HideBg()
 	{
-		this.bgImage.gameObject.SetActive(false);
+		this.bgImage.enabled = false;
 	}
 
 	public void OnEnter(Transform tf, bool onEnter)

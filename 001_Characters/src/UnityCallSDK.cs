@@ -246,10 +246,10 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
 
             return info.Split(',');
         }
-        catch (Exception)
+        catch (Exception e)
         {
-            Debug.Log("not find func");
-            return "0".Split(',');
+            Debug.Log("not find func" + e);
+            return "2".Split(',');
         }
     }
 
@@ -1352,6 +1352,7 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
                 loadSprite = null;
             }
         }
+        www.Dispose();
     }
 
     private Sprite loadSprite;
@@ -1401,7 +1402,10 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
             {
                 case "106":
                     Time.timeScale = 1;
-                    MaskMgr._Instance.Hide();
+                    if (MaskMgr._Instance)
+                    {
+                        MaskMgr._Instance.Hide();
+                    }
 
                     startTime = false;
 
@@ -1477,57 +1481,57 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
                 case "50":
                     {
                         Debug.Log("执行发放奖励函数");
-                        ClothAction();
+                        ClothAction?.Invoke();
                         break;
                     }
                 case "51":
                     {
-                        BanSaiJiJS();
+                        BanSaiJiJS?.Invoke();
                         break;
                     }
                 case "52":
                     {
-                        QuanSaiJiJS();
+                        QuanSaiJiJS?.Invoke();
                         break;
                     }
                 case "53":
                     {
-                        SNSBeiAction();
+                        SNSBeiAction?.Invoke();
                         break;
                     }
                 case "54":
                     {
-                        EndlessAction();
+                        EndlessAction?.Invoke();
                         break;
                     }
                 case "55":
                     {
-                        USAAction();
+                        USAAction?.Invoke();
                         break;
                     }
                 case "56":
                     {
-                        TXAction();
+                        TXAction?.Invoke();
                         break;
                     }
                 case "57":
                     {
-                        M249Action();
+                        M249Action?.Invoke();
                         break;
                     }
                 case "58":
                     {
-                        AUGAction();
+                        AUGAction?.Invoke();
                         break;
                     }
                 case "59":
                     {
-                        RPG_7Action();
+                        RPG_7Action?.Invoke();
                         break;
                     }
                 case "60":
                     {
-                        M16Action();
+                        M16Action?.Invoke();
                         break;
                     }
                 case "61":

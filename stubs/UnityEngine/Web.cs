@@ -12,7 +12,7 @@ using LitJson;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         private readonly Task<byte[]> download;
 
@@ -60,6 +60,11 @@ namespace UnityEngine
                 texture.LoadImage(bytes);
                 return texture;
             }
+        }
+
+        // The download holds no native resources here.
+        public void Dispose()
+        {
         }
     }
 

@@ -19,10 +19,10 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             agent = GetComponentInChildren<NavMeshAgent>();
             character = GetComponent<ThirdPersonCharacter>();
 
-	        // The agent only plans the path; ThirdPersonCharacter moves and turns the body from
-	        // desiredVelocity.
+	        // The agent's position stays on the body; ThirdPersonCharacter turns the body and moves
+	        // it from desiredVelocity.
 	        agent.updateRotation = false;
-	        agent.updatePosition = false;
+	        agent.updatePosition = true;
         }
 
 
