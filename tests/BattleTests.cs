@@ -57,7 +57,6 @@ public class BattleTests
         World.Do("wait 0.1", "click ButtonGiveUp", "wait 6");
     }
 
-    // Job 19
     [Fact]
     public void BattleStartSpawnsTheLevelsEnemiesAndRunsTheCountdown()
     {
@@ -70,7 +69,6 @@ public class BattleTests
         Assert.DoesNotContain("Exception", World.Log);
     }
 
-    // Job 20
     [Fact]
     public void KillingEveryEnemyWinsAndSavesTheLevel()
     {
@@ -82,7 +80,6 @@ public class BattleTests
         Assert.Equal(2, PlayerPrefs.GetInt("ChooseMapBtn1"));
     }
 
-    // Job 21
     [Fact]
     public void RunningOutOfTimeLoses()
     {
@@ -95,7 +92,6 @@ public class BattleTests
         Assert.Equal(1, PlayerPrefs.GetInt("ChooseMapBtn1"));
     }
 
-    // Job 22
     [Fact]
     public void DeathOffersRevivalByAdOrGivingUp()
     {
@@ -113,7 +109,6 @@ public class BattleTests
         Assert.False(Carries("RPG-7"));
     }
 
-    // Job 23
     [Fact]
     public void PauseButtonPausesAndResumeResumes()
     {
@@ -126,7 +121,6 @@ public class BattleTests
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // Job 24
     [Fact]
     public void PreBattlePanelGivesAWeaponByAd67()
     {
@@ -140,7 +134,6 @@ public class BattleTests
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // Job 25
     [Fact]
     public void SupportDropGivesAWeaponByAd64()
     {
@@ -160,7 +153,6 @@ public class BattleTests
         Assert.Equal(1f, Time.timeScale);
     }
 
-    // Job 26
     [Fact]
     public void ResultScreenShowsTheBattleAndAddsToTheTotals()
     {
@@ -180,7 +172,6 @@ public class BattleTests
         Assert.True(World.Shows("_nextBtn") && World.Shows("_MenuBtn") && !World.Shows("_replyBtn"));
     }
 
-    // Job 27
     [Fact]
     public void DoubleRewardAddsTheRewardOnce()
     {
@@ -195,7 +186,6 @@ public class BattleTests
         Assert.Equal(1200, ArchiveData.GetInstance().GetPlayerMoney());
     }
 
-    // Job 28
     [Fact]
     public void NoAdsPurchaseIsAnsweredUnpaid()
     {
@@ -206,7 +196,6 @@ public class BattleTests
         Assert.Equal(0, ArchiveData.GetInstance().GetIsCostMoney());
     }
 
-    // Job 29
     [Fact]
     public void ShopOpensFromTheResultScreen()
     {
@@ -217,7 +206,6 @@ public class BattleTests
         Assert.True(World.Shows("shopplane"));
     }
 
-    // Job 30
     [Fact]
     public void RatePromptComesAfterEveryFourthBattle()
     {
@@ -230,7 +218,6 @@ public class BattleTests
         }
     }
 
-    // Job 31
     [Fact]
     public void RewardIsAddedWhenTheBattleIsLeft()
     {

@@ -5,7 +5,6 @@ public class CharacterTests
 {
     private static GameObject Player => GameObject.FindGameObjectWithTag("Player");
 
-    // Job 32
     [Fact]
     public void FirstPersonPlayerWalksJumpsLandsAndTurns()
     {
@@ -28,7 +27,6 @@ public class CharacterTests
         Assert.DoesNotContain("Exception", World.Log);
     }
 
-    // Job 33
     [Fact]
     public void EnemyFollowsThePlayer()
     {
@@ -41,7 +39,6 @@ public class CharacterTests
         Assert.True((enemy.transform.position - Player.transform.position).magnitude < before - 0.5f);
     }
 
-    // Job 34
     [Fact]
     public void NinjaPlaysTheNamedClip()
     {

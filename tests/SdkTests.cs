@@ -1,4 +1,4 @@
-// The SDK bridge (UnityCallSDK): jobs 1-10 of the job list, then the rules they rest on.
+// The SDK bridge (UnityCallSDK): its jobs, then the rules they rest on.
 using System;
 using System.Globalization;
 using System.Linq;
