@@ -49,7 +49,7 @@ public class BujiPanel : MonoBehaviour
 
     private float timer = 2;//计时
 
-    private float fl = 1;
+    private float tweenValue = 1;
 
     public Button CloseAdsBtn;//关闭广告按钮（关闭时将展现未广告状态将不领取奖励）
     public Button ChaKanAd;//观看广告按钮
@@ -90,20 +90,20 @@ public class BujiPanel : MonoBehaviour
     /// <returns></returns>
     public int GetUnLockedWeapone(int index)
     {
-        // With no sprite match, value stays 0 and the id for the first weapon, 10, is returned.
-        int value = 0;
+        // With no sprite match, nameIndex stays 0 and the id for the first weapon, 10, is returned.
+        int nameIndex = 0;
         // Removals shift positions in newNames, so the original index is recovered by sprite. With
         // the first two removed, newNames[0] is names[2], giving 12.
         for (int i = 0; i < names.Length; i++)
         {
             if (newNames[index] == names[i])
             {
-                value = i;
+                nameIndex = i;
             }
         }
 
         //检索对应解锁的武器返回对应的
-        switch (value)
+        switch (nameIndex)
         {
             case 0:
                 this.value = 10;
@@ -165,35 +165,35 @@ public class BujiPanel : MonoBehaviour
 
         // A stored 1 means unlocked and removes that weapon from the offer. A missing key reads 0,
         // so that weapon stays offered. Two keys differ from the prefab names.
-        bool isLocked1 = PlayerPrefs.GetInt("M4A1") == 1;
-        bool isLocked2 = PlayerPrefs.GetInt("M79") == 1;
-        bool isLocked3 = PlayerPrefs.GetInt("M16") == 1;
-        bool isLocked4 = PlayerPrefs.GetInt("AUG_d1") == 1;
-        bool isLocked5 = PlayerPrefs.GetInt("M249_d1") == 1;
-        bool isLocked6 = PlayerPrefs.GetInt("RPG") == 1;
-        Debug.LogFormat("flag1 = {0} ,flag2 = {1} ,flag3 = {2} ,flag4 = {3} ,flag5 = {4} ,flag6 = {5}", isLocked1, isLocked2, isLocked3, isLocked4, isLocked5, isLocked6);
-        if (isLocked1)
+        bool isUnlocked1 = PlayerPrefs.GetInt("M4A1") == 1;
+        bool isUnlocked2 = PlayerPrefs.GetInt("M79") == 1;
+        bool isUnlocked3 = PlayerPrefs.GetInt("M16") == 1;
+        bool isUnlocked4 = PlayerPrefs.GetInt("AUG_d1") == 1;
+        bool isUnlocked5 = PlayerPrefs.GetInt("M249_d1") == 1;
+        bool isUnlocked6 = PlayerPrefs.GetInt("RPG") == 1;
+        Debug.LogFormat("flag1 = {0} ,flag2 = {1} ,flag3 = {2} ,flag4 = {3} ,flag5 = {4} ,flag6 = {5}", isUnlocked1, isUnlocked2, isUnlocked3, isUnlocked4, isUnlocked5, isUnlocked6);
+        if (isUnlocked1)
         {
             // Only a non-negative second argument matters. The search itself is by name.
             ChaXun("M4A1", 0);//检索名字 M4A1在第0个索引
         }
-        if (isLocked2)
+        if (isUnlocked2)
         {
             ChaXun("M79", 1);
         }
-        if (isLocked3)
+        if (isUnlocked3)
         {
             ChaXun("M16", 2);
         }
-        if (isLocked4)
+        if (isUnlocked4)
         {
             ChaXun("AUG", 3);
         }
-        if (isLocked5)
+        if (isUnlocked5)
         {
             ChaXun("M249", 4);
         }
-        if (isLocked6)
+        if (isUnlocked6)
         {
             ChaXun("RPG", 5);
         }
@@ -239,7 +239,7 @@ public class BujiPanel : MonoBehaviour
         //全面板动画 这个动画类似于被动动画 他不会刷新什么 只得一提的是他需要添加SetUpdate为了不受时间流逝影响
 
 
-        DOTween.To(() => fl, a => fl = a, 1f, 2f).SetUpdate(true).OnStepComplete(() =>
+        DOTween.To(() => tweenValue, a => tweenValue = a, 1f, 2f).SetUpdate(true).OnStepComplete(() =>
         {
             Close.gameObject.SetActive(true);
         });
@@ -312,7 +312,6 @@ public class BujiPanel : MonoBehaviour
         {
             ChaKanAd.gameObject.SetActive(true);
         }
-        Image icon = ShowAds.GetComponent<Image>();
         // Saved before the swap so the close and no-ad handlers can restore the icon.
         defaultSprite = ShowAds.GetComponent<Image>().sprite;
         if (sp)
@@ -439,9 +438,9 @@ public class BujiPanel : MonoBehaviour
             Time.timeScale = 1;
             // Load returns null when no prefab under Resources has this name, and Instantiate then
             // throws.
-            var of = Resources.Load<GameObject>(Prefabitem1Name);
+            var prefab = Resources.Load<GameObject>(Prefabitem1Name);
             zhanchangzhiyuan.SetActive(false);
-            var itemObj = Instantiate(of);
+            var itemObj = Instantiate(prefab);
             EventDispatcher.GetInstance().GetEventManagerInstance.TriggerEvent<GameObject, string, int>("ON_PICK_UP_WEAPON_ITEM", itemObj, btnitem1Name, ItemIndex1);
         });
     }

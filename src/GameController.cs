@@ -12,7 +12,7 @@ public class GameController : MonoBehaviour, EventListener
 {
     private int killEnemyNum = 0;
     private int levelOpenIndex;
-    private bool isTrue = false;
+    private bool isRecivePanelShown = false;
     public Button showRescueBtn;
     public Button zhandouzhiyuan;
     [Header("Game reward tips")]
@@ -452,7 +452,7 @@ public class GameController : MonoBehaviour, EventListener
             }
 
             int idx = UnityEngine.Random.Range(0, enemiesObjects.Length);
-            GameObject enemy = (GameObject) GameObject.Instantiate(enemiesObjects[idx]);
+            GameObject enemy = GameObject.Instantiate(enemiesObjects[idx]);
             enemy.transform.position = getPoint.position;
 
             NavMeshAgent navAgent = enemy.GetComponent<NavMeshAgent>();
@@ -511,9 +511,9 @@ public class GameController : MonoBehaviour, EventListener
 
             UnityCallSDK.U3dCallSDKGameProgress("Game_GameWin", GameConst.GetInstance().currentMapName + ArchiveData.GetInstance().GetMapLevel(GameConst.GetInstance().currentMapName), string.Empty, string.Empty, string.Empty);
         }
-        else if (m_Player.Dead.Active && !isTrue)
+        else if (m_Player.Dead.Active && !isRecivePanelShown)
         {
-            isTrue = true;
+            isRecivePanelShown = true;
             vp_Utility.Activate(recivePanel.gameObject, true);
         }
     }
@@ -524,7 +524,7 @@ public class GameController : MonoBehaviour, EventListener
         GameObject.FindGameObjectWithTag("Player").GetComponent<vp_PlayerDamageHandler>().CleaerWeapone();
         OnFinish(false);
         isFinish = false;
-        isTrue = false;
+        isRecivePanelShown = false;
         // Leaving INGAME stops Update from checking death and success again.
         SetGameStatu(GameStatu.FAILD);
     }
@@ -540,7 +540,7 @@ public class GameController : MonoBehaviour, EventListener
                 "RPG-7", 13);
             vp_Utility.Activate(recivePanel.gameObject, false);
             // Clearing the flag lets the revive panel show again on a later death.
-            isTrue = false;
+            isRecivePanelShown = false;
         });
     }
 

@@ -250,7 +250,6 @@ public class MapChoosePlane : UIBaseWindow, EventListener
 
     void SetNewButtonPos(int _index, Sprite sp)
     {
-        Image image = ShowAdSprite.GetComponent<Image>();
         defaultSprite = ShowAdSprite.GetComponent<Image>().sprite;
         if (sp)
         {
@@ -327,9 +326,6 @@ public class MapChoosePlane : UIBaseWindow, EventListener
             Image IconImage = ShowAdSprite.GetComponent<Image>();
             CloseADSprite.gameObject.SetActive(false);
             UnityCallSDK.U3dCallSDK("906");
-            Vector3[] corners_ugui = new Vector3[4];
-            IconImage.rectTransform.GetWorldCorners(corners_ugui);
-            
             ShowAdSprite.transform.GetChild(0).gameObject.SetActive(false);
             switch (_index)
             {
@@ -433,9 +429,9 @@ public class MapChoosePlane : UIBaseWindow, EventListener
         ShowMapChoosePlane();
     }
 
-    void SetShareView(bool isTrue)
+    void SetShareView(bool isShow)
     {
-        shareParent.SetActive(isTrue);
+        shareParent.SetActive(isShow);
     }
 
     void ShowMapChoosePlane()

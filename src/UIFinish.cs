@@ -150,15 +150,15 @@ public class UIFinish : MonoBehaviour
         if (canTryWeaponItemsIndex.Count > 0)
         {
             int randomTryWeaponIndex = Random.Range(0, canTryWeaponItemsIndex.Count);
-            int temp = 0;
+            int itemIndex = 0;
             foreach (KeyValuePair<int, WeaponItem> item in canTryWeaponItemsIndex)
             {
-                if (temp == randomTryWeaponIndex)
+                if (itemIndex == randomTryWeaponIndex)
                 {
                     newWeapon = item.Value;
                 }
 
-                temp += 1;
+                itemIndex += 1;
                 if (currentTryWeaponName == item.Value.type.DisplayName)
                 {
                     currentWeapon = item.Value;
@@ -386,7 +386,7 @@ public class UIFinish : MonoBehaviour
         if (txtReward != null)
         {
             int diff = to - from;
-            int normal = Mathf.CeilToInt((float) Mathf.Abs(diff) / (float) time) * (diff < 0 ? -1 : 1);
+            int normal = Mathf.CeilToInt((float) Mathf.Abs(diff) / time) * (diff < 0 ? -1 : 1);
             while (from != to)
             {
                 if (Mathf.Abs(to - from) >= Mathf.Abs(normal))
@@ -414,7 +414,6 @@ public class UIFinish : MonoBehaviour
             ChaKanAd.gameObject.SetActive(true);
         }
 
-        ShowAds.GetComponent<Image>();
         defaultSprite = ShowAds.GetComponent<Image>().sprite;
         if (sp)
         {

@@ -31,18 +31,18 @@ public class UIWindowManager
 			return this.allWindowDic[uiType];
 		}
 		this.allWindowDic.Remove(uiType);
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(ResourceManager.GetInstance().GetWindowPrefab(uiType));
-		gameObject.name = uiType.ToString();
-		UIBaseWindow component = gameObject.GetComponent<UIBaseWindow>();
-		GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(ResourceManager.GetInstance().GetUIWindowPanelPrefab());
-		gameObject2.name = uiType.ToString() + "Panel";
+		GameObject windowObject = UnityEngine.Object.Instantiate<GameObject>(ResourceManager.GetInstance().GetWindowPrefab(uiType));
+		windowObject.name = uiType.ToString();
+		UIBaseWindow window = windowObject.GetComponent<UIBaseWindow>();
+		GameObject panelObject = UnityEngine.Object.Instantiate<GameObject>(ResourceManager.GetInstance().GetUIWindowPanelPrefab());
+		panelObject.name = uiType.ToString() + "Panel";
 		// worldPositionStays false keeps the window's local layout inside its panel.
-		component.transform.SetParent(gameObject2.transform, false);
+		window.transform.SetParent(panelObject.transform, false);
 		// The panel receives the window before InitUI receives the panel, so both references exist
 		// once setup ends.
-		gameObject2.GetComponent<UIWindowPanel>().Init(component);
-		component.InitUI(uiType, gameObject2.GetComponent<UIWindowPanel>());
-		this.allWindowDic.Add(uiType, component);
+		panelObject.GetComponent<UIWindowPanel>().Init(window);
+		window.InitUI(uiType, panelObject.GetComponent<UIWindowPanel>());
+		this.allWindowDic.Add(uiType, window);
 		return this.allWindowDic[uiType];
 	}
 }

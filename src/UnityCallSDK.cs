@@ -57,13 +57,9 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
     public bool startProtection;
     public Action InitAndroidAction;
     public Action KaiPingAction;
-    Action buyDiamon_2Action, buyMP5, buyHealth, unlocked3, unlocked4, zqzb, recive, rescue, buyM79;
+    Action buyDiamon_2Action, buyAK47, buyHealth, unlocked3, unlocked4, zqzb, recive, rescue, buyM79;
 
     public bool isOffOrOn = false;
-
-    public UnityCallSDK()
-    {
-    }
 
     public void Init()
     {
@@ -98,7 +94,7 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
     /// <param name="obj">附加参数</param>
     public static void U3dCallSDK(string funcName, params object[] obj)
     {
-        if (funcName == "113")
+        if (funcName == ADsID.Loading)
         {
             SingleData<UnityCallSDK>.Instance.loadingDoing = true;
         }
@@ -584,7 +580,7 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
         string state = U3dCallSDKReturnString(ADsID.Gem_1000)[0];
         if (state == "0" || state == "1")
         {
-            buyMP5 = action;
+            buyAK47 = action;
             U3dCallSDK(ADsID.Gem_1000);
         }
     }
@@ -1384,15 +1380,6 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
         if (!string.IsNullOrEmpty(s))
         {
             string[] strs = s.Split('|');
-            string str1 = string.Empty;
-            if (strs.Length == 2)
-            {
-                str1 = strs[1];
-            }
-            else
-            {
-                str1 = string.Empty;
-            }
             Debug.Log("SDKCallU3D.strs[0]:" + strs[0]);
             if (int.Parse(strs[0]) >= 50 && int.Parse(strs[0]) <= 100)
             {
@@ -1548,9 +1535,9 @@ public class UnityCallSDK : SingleData<UnityCallSDK>
                     }
                 case "62":
                     {
-                        if (buyMP5 != null)
+                        if (buyAK47 != null)
                         {
-                            buyMP5();
+                            buyAK47();
                         }
                         break;
                     }

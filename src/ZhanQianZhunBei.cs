@@ -33,14 +33,14 @@ public class ZhanQianZhunBei : MonoBehaviour
     private List<string> newprefabNames = new List<string>();
     private bool isFirstChaXUn = true;
     private List<Sprite> newNames = new List<Sprite>();
-    private bool isShow;
+    private bool isFound;
     private List<Sprite> newWeapone = new List<Sprite>();
     public Button CloseAdsBtn;
     public Button ChaKanAd;
     public Button ShowAds;
     private Sprite defaultSprite;
 
-    private float fl = 1;
+    private float tweenValue = 1;
     private int value;
     private List<Sprite> LockedWeapone = new List<Sprite>();
     private List<Sprite> LockedWeaponeName = new List<Sprite>();
@@ -51,7 +51,6 @@ public class ZhanQianZhunBei : MonoBehaviour
     /// </summary>
     void Awake()
     {
-        Close.gameObject.SetActive(false);
         Close.gameObject.SetActive(false);
         ChaKanAd.onClick.AddListener(OnClickADs);
         ShowAds.onClick.AddListener(OnClickADs);
@@ -67,17 +66,17 @@ public class ZhanQianZhunBei : MonoBehaviour
         var indexed = 0;
         if (_indexed >= 0)
         {
-            isShow = false;
+            isFound = false;
             for (int i = 0; i < newItemNames.Count; i++)
             {
                 if (newItemNames[i] == ID)
                 {
-                    isShow = true;
+                    isFound = true;
                     indexed = i;
                 }
             }
             //查询到了
-            if (isShow)
+            if (isFound)
             {
                 newItemNames.RemoveAt(indexed);
                 newNames.RemoveAt(indexed);
@@ -87,7 +86,7 @@ public class ZhanQianZhunBei : MonoBehaviour
         }
     }
 
-    void restert()
+    void ReStart()
     {
         // Copies prefabNames.Length entries, so names and Weapone need at least five sprites in
         // the same weapon order.
@@ -120,7 +119,6 @@ public class ZhanQianZhunBei : MonoBehaviour
             ChaKanAd.gameObject.SetActive(true);
         }
 
-        Image curImg = ShowAds.GetComponent<Image>();
         defaultSprite = ShowAds.GetComponent<Image>().sprite;
         if (sp)
             ShowAds.GetComponent<Image>().sprite = sp;
@@ -178,31 +176,31 @@ public class ZhanQianZhunBei : MonoBehaviour
     {
         _weaponItemsList = WeaponManager.Instance.weapons;
 
-        restert();
+        ReStart();
         // A stored 1 marks a weapon as owned. AUG and M249 use their name plus "_d1" as the key;
         // the first three use the bare name.
-        var d1 = PlayerPrefs.GetInt(ItemNames[0]) == 1 ? true : false;
-        var d2 = PlayerPrefs.GetInt(ItemNames[1]) == 1 ? true : false;
-        var d3 = PlayerPrefs.GetInt(ItemNames[2]) == 1 ? true : false;
-        var d4 = PlayerPrefs.GetInt(ItemNames[3] + "_d1") == 1 ? true : false;
-        var d5 = PlayerPrefs.GetInt(ItemNames[4] + "_d1") == 1 ? true : false;
-        if (d1)
+        bool isOwned1 = PlayerPrefs.GetInt(ItemNames[0]) == 1;
+        bool isOwned2 = PlayerPrefs.GetInt(ItemNames[1]) == 1;
+        bool isOwned3 = PlayerPrefs.GetInt(ItemNames[2]) == 1;
+        bool isOwned4 = PlayerPrefs.GetInt(ItemNames[3] + "_d1") == 1;
+        bool isOwned5 = PlayerPrefs.GetInt(ItemNames[4] + "_d1") == 1;
+        if (isOwned1)
         {
             ChaXun(ItemNames[0],0);
         }
-        if (d2)
+        if (isOwned2)
         {
             ChaXun(ItemNames[1],1);
         }
-        if (d3)
+        if (isOwned3)
         {
             ChaXun(ItemNames[2],2);
         }
-        if (d4)
+        if (isOwned4)
         {
             ChaXun(ItemNames[3],3);
         }
-        if (d5)
+        if (isOwned5)
         {
             ChaXun(ItemNames[4],4);
         }
@@ -244,9 +242,9 @@ public class ZhanQianZhunBei : MonoBehaviour
         ItemIndex2 = GetUnLockedWeapone(index);
         Debug.Log($"ItemIndex1 = {ItemIndex1}");
         BujiBtn1.onClick.AddListener(OnButtonClick1);
-        // Tweens fl from 1 to 1, so it only waits 3 seconds. SetUpdate(true) runs it on unscaled
-        // time, which it needs while timeScale is 0. Close appears afterwards.
-        DOTween.To(() => fl, a => fl = a, 1, 3f).SetUpdate(true).OnStepComplete(() =>
+        // Tweens tweenValue from 1 to 1, so it only waits 3 seconds. SetUpdate(true) runs it on
+        // unscaled time, which it needs while timeScale is 0. Close appears afterwards.
+        DOTween.To(() => tweenValue, a => tweenValue = a, 1, 3f).SetUpdate(true).OnStepComplete(() =>
         {
             Close.gameObject.SetActive(true);
         });
@@ -257,8 +255,7 @@ public class ZhanQianZhunBei : MonoBehaviour
     {
 
         // The int overload excludes the max, giving 0 to Count - 1.
-        int num = UnityEngine.Random.Range(0, newNames.Count);
-        return num;
+        return UnityEngine.Random.Range(0, newNames.Count);
     }
 
     /// <summary>
@@ -272,25 +269,25 @@ public class ZhanQianZhunBei : MonoBehaviour
         {
             if (newNames[index] == names[i])
             {
-                num = (i);
+                num = i;
             }
         }
         switch (num)
         {
             case 0:
-                value = (10);
+                value = 10;
                 break;
             case 1:
-                value = (11);
+                value = 11;
                 break;
             case 2:
-                value = (12);
+                value = 12;
                 break;
             case 3:
-                value = (14);
+                value = 14;
                 break;
             case 4:
-                value = (15);
+                value = 15;
                 break;
         }
         return value;
