@@ -106,7 +106,7 @@ public class AboutUI : MonoBehaviour
     void Start()
     {
         // Only a first returned element equal to "1" shows the object. Any other reply hides it.
-        string cmd = "100";
+        string cmd = ADsID.kefu;
         string[] vs = UnityCallSDK.U3dCallSDKReturnString(cmd);
         string re = vs[0];
         if (re == "1")

@@ -1,11 +1,13 @@
-[global::System.Serializable]
-public class ninja : global::UnityEngine.MonoBehaviour
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ninja : MonoBehaviour
 {
-    public ninja() { }
     public virtual void PlayAnimationClip(string anim)
     {
         // Fails without an Animation component on this same object.
-        GetComponent<UnityEngine.Animation>().Play(anim);
+        GetComponent<Animation>().Play(anim);
     }
 
     public virtual void Main()
